@@ -163,6 +163,19 @@ public unsafe class WindowsTests : IDisposable
 		Module1.LocaleCopyConstruct((std.locale*)&localeCopy, (std.locale*)&locale);
 		Assert.Equal(locale, localeCopy);
 		Assert.Equal(2, facet[1]);
+		int* iterator = stackalloc int[2] { 0x55, 0x66 }, iteratorCopy = stackalloc int[2] { 7, 7 };
+		Module1.IteratorBaseCopyConstruct((std._Iterator_base12*)iteratorCopy, (std._Iterator_base12*)iterator);
+		Assert.Equal(new[] { 0x55, 0 }, new[] { iteratorCopy[0], iteratorCopy[1] });
+		long pointer = 0x1122334455667788, pointerCopy;
+		Module1.ExceptionPtrCopyConstruct((std._Exception_ptr*)&pointerCopy, (std._Exception_ptr*)&pointer);
+		Assert.Equal(pointer, pointerCopy);
+		byte* archive = stackalloc byte[72];
+		Module1.ArchiveCopyConstruct((CArchive*)archive, (CArchive*)archive);
+		Assert.Equal("", Native.Text((sbyte*)*(int*)(archive + 20)));
+		Assert.Equal(0, *(int*)(*(int*)(archive + 20) - 12));
+		int* error = stackalloc int[3] { 0, (int)Module1.NativeAllocate(8), 1 };
+		Module1.RuntimeErrorDestruct((std.runtime_error*)error);
+		Assert.Equal(new[] { 0, 0 }, new[] { error[1], error[2] });
 	}
 
 	[Fact]
