@@ -395,16 +395,26 @@ void *THISCALL StringConstruct(char **string)
 	return string;
 }
 
-/* The C# caller gets the exception through Mono's embedding API. */
+/* The C# caller gets the exception through Mono's embedding API. A P/Invoke runs in Mono's GC-safe
+   state, where the runtime must not be entered (a contended runtime lock aborts the process), so the
+   thread first goes back to the managed state, the one the C# catch runs in. */
 static void *mono(const char *name)
 {
 	return dlsym(RTLD_DEFAULT, name);
+}
+
+static void enter_runtime(void)
+{
+	void *(*unsafe_region)(void **) = mono("mono_threads_enter_gc_unsafe_region_unbalanced");
+	void *stack;
+	unsafe_region(&stack);
 }
 
 void WINAPI AfxThrowMemoryException(void)
 {
 	void *(*out_of_memory)(void) = mono("mono_get_exception_out_of_memory");
 	void (*raise)(void *) = mono("mono_raise_exception");
+	enter_runtime();
 	raise(out_of_memory());
 }
 
@@ -418,6 +428,7 @@ void WINAPI AfxThrowOleException(int hr)
 	void (*raise)(void *) = mono("mono_raise_exception");
 	char message[64];
 	snprintf(message, sizeof message, "OLE error 0x%08X", (unsigned)hr);
+	enter_runtime();
 	void *exception = from_name(corlib(), "System.Runtime.InteropServices", "COMException", message);
 	void *args[1] = { &hr };
 	invoke(method(exception_class(), "set_HResult", 1), exception, args, NULL);
