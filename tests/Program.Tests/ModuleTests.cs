@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using b;
+using CrtImplementationDetails;
 using Xunit;
 
 public unsafe class ModuleTests

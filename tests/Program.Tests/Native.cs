@@ -1,5 +1,5 @@
 using System;
-using b;
+using CrtImplementationDetails;
 using Xunit;
 
 // The tests share the module's one load, its lock and its exit lists.

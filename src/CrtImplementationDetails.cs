@@ -1,10 +1,10 @@
-// The load support of the C++/CLI runtime that Module1 names through `using b;`.
+// The load support of the C++/CLI runtime, in the namespace it has there, <CrtImplementationDetails>.
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
-namespace b
+namespace CrtImplementationDetails
 {
 	internal class Progress
 	{
