@@ -24,7 +24,7 @@ namespace CrtImplementationDetails
 
 	[StructLayout(LayoutKind.Sequential, Size = 4)]
 	[NativeCppClass]
-	internal struct rg
+	internal struct gcroot
 	{
 	}
 

@@ -137,7 +137,7 @@ internal partial class Module1
 		}
 		if (aqd() && !ajj && __native_startup_state == __enative_startup_state.__uninitialized)
 		{
-			GcRootAssign((rg*)c, "The C++ module failed to load during native initialization.\n");
+			GcRootAssign((gcroot*)c, "The C++ module failed to load during native initialization.\n");
 			nativeState = Progress.State.Started;
 			__native_startup_state = __enative_startup_state.__initializing;
 			__native_startup_state = __enative_startup_state.__initialized;
@@ -147,14 +147,14 @@ internal partial class Module1
 		}
 		if (aqc() && !ajh)
 		{
-			GcRootAssign((rg*)c, "The C++ module failed to load during process initialization.\n");
+			GcRootAssign((gcroot*)c, "The C++ module failed to load during process initialization.\n");
 			perProcessState = Progress.State.Started;
 			_initatexit_m();
 			RegisterReleaseManagedClassFactories();
 			ajh = true;
 			perProcessState = Progress.State.Completed;
 		}
-		GcRootAssign((rg*)c, "The C++ module failed to load during appdomain initialization.\n");
+		GcRootAssign((gcroot*)c, "The C++ module failed to load during appdomain initialization.\n");
 		perAppDomainState = Progress.State.Started;
 		_initatexit_app_domain();
 		perAppDomainState = Progress.State.Completed;
@@ -253,7 +253,7 @@ internal partial class Module1
 	/// <summary>
 	/// Gets a buffer of at least nLength characters and sets the string's length to nLength.
 	/// </summary>
-	internal unsafe static sbyte* akp(ATL.cv* c, int nLength)
+	internal unsafe static sbyte* akp(ATL.CSimpleStringT* c, int nLength)
 	{
 		sbyte* buffer = GetBuffer(c, nLength);
 		akq((int)c, nLength);
@@ -266,7 +266,7 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void akq(int str, int nNewLength)
 	{
-		ATL.cv* c = (ATL.cv*)str;
+		ATL.CSimpleStringT* c = (ATL.CSimpleStringT*)str;
 		ATL.CStringData* data = GetStringData(c);
 		if (nNewLength == -1)
 		{
@@ -280,7 +280,7 @@ internal partial class Module1
 	/// Forks the string: gives it its own data of nLength characters with the old text, and drops
 	/// one reference on the old data, which is freed with the last.
 	/// </summary>
-	internal unsafe static void akw(ATL.cv* c, int nLength)
+	internal unsafe static void akw(ATL.CSimpleStringT* c, int nLength)
 	{
 		ATL.CStringData* oldData = GetStringData(c);
 		int oldLength = *(int*)((nint)oldData + 4);
@@ -306,7 +306,7 @@ internal partial class Module1
 	/// Reallocates an unshared string to nLength characters. Its data has one reference, so the
 	/// fork copies the text and frees the old data.
 	/// </summary>
-	internal unsafe static void akx(ATL.cv* c, int nLength)
+	internal unsafe static void akx(ATL.CSimpleStringT* c, int nLength)
 	{
 		akw(c, nLength);
 	}
@@ -315,7 +315,7 @@ internal partial class Module1
 	/// Assigns _Count characters. A pointer inside the string itself is moved to the front in
 	/// place; otherwise the text goes to the heap when it does not fit the capacity.
 	/// </summary>
-	internal unsafe static std.cy* all(std.cy* c, sbyte* _Ptr, uint _Count)
+	internal unsafe static std.basic_string* all(std.basic_string* c, sbyte* _Ptr, uint _Count)
 	{
 		uint capacity = (uint)(*(int*)((nint)c + 20));
 		sbyte* text = (16 <= capacity) ? ((sbyte*)(*(int*)c)) : ((sbyte*)c);

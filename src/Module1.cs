@@ -206,37 +206,37 @@ internal partial class Module1
 	[DllImport("mfc100.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void CStringConstruct(ATL.cu* p0, sbyte* p1);
+	internal static extern unsafe void CStringConstruct(ATL.CString* p0, sbyte* p1);
 
 	[DllImport("mfc100.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void CStringConstruct(ATL.cu* p0, ATL.cu* p1);
+	internal static extern unsafe void CStringConstruct(ATL.CString* p0, ATL.CString* p1);
 
 	[DllImport("mfc100.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe sbyte* CStringGetPointer(ATL.cu* p0);
+	internal static extern unsafe sbyte* CStringGetPointer(ATL.CString* p0);
 
 	[DllImport("mfc100.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe ATL.cv* StringGetSimple(ATL.cl* p0);
+	internal static extern unsafe ATL.CSimpleStringT* StringGetSimple(ATL.CStringT* p0);
 
 	[DllImport("mfc100.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe int StringFind(ATL.cl* p0, sbyte* p1);
+	internal static extern unsafe int StringFind(ATL.CStringT* p0, sbyte* p1);
 
 	[DllImport("mfc100.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe int StringReplace(ATL.cl* p0, int p1, int p2);
+	internal static extern unsafe int StringReplace(ATL.CStringT* p0, int p1, int p2);
 
 	[DllImport("mfc100.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe int StringFindChar(ATL.cl* p0, sbyte p1);
+	internal static extern unsafe int StringFindChar(ATL.CStringT* p0, sbyte p1);
 
 	[DllImport("MSVCR100.dll", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -356,7 +356,7 @@ internal partial class Module1
 	[DllImport("mfc100.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe ATL.cl* FileFindGetFilePath(CFileFind* p0, ATL.cl* p1);
+	internal static extern unsafe ATL.CStringT* FileFindGetFilePath(CFileFind* p0, ATL.CStringT* p1);
 
 	[DllImport("mfc100.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -421,7 +421,7 @@ internal partial class Module1
 	[DllImport("mfc100.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe sbyte* CStringGetBuffer(ATL.cu* p0, int p1);
+	internal static extern unsafe sbyte* CStringGetBuffer(ATL.CString* p0, int p1);
 
 	[DllImport("KERNEL32.dll", CallingConvention = CallingConvention.StdCall, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -431,22 +431,22 @@ internal partial class Module1
 	[DllImport("mfc100.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe ATL.cl* StringConstruct(ATL.cl* p0, ATL.cl* p1);
+	internal static extern unsafe ATL.CStringT* StringConstruct(ATL.CStringT* p0, ATL.CStringT* p1);
 
 	[DllImport("mfc100.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe ATL.cl* StringConstruct(ATL.cl* p0, sbyte* p1);
+	internal static extern unsafe ATL.CStringT* StringConstruct(ATL.CStringT* p0, sbyte* p1);
 
 	[DllImport("mfc100.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe sbyte* CStringGetData(ATL.cu* p0);
+	internal static extern unsafe sbyte* CStringGetData(ATL.CString* p0);
 
 	[DllImport("mfc100.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void CStringDestruct(ATL.cu* p0);
+	internal static extern unsafe void CStringDestruct(ATL.CString* p0);
 
 	[DllImport("MSVCR100.dll", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -456,12 +456,12 @@ internal partial class Module1
 	[DllImport("mfc100.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe ATL.cl* StringAssign(ATL.cl* p0, ATL.cl* p1);
+	internal static extern unsafe ATL.CStringT* StringAssign(ATL.CStringT* p0, ATL.CStringT* p1);
 
 	[DllImport("mfc100.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void StringDestruct(ATL.cl* p0);
+	internal static extern unsafe void StringDestruct(ATL.CStringT* p0);
 
 	[DllImport("mfc100.dll", CallingConvention = CallingConvention.StdCall, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -481,7 +481,7 @@ internal partial class Module1
 	[DllImport("mfc100.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe ATL.cl* StringConstruct(ATL.cl* p0);
+	internal static extern unsafe ATL.CStringT* StringConstruct(ATL.CStringT* p0);
 
 	[DllImport("KERNEL32.dll", CallingConvention = CallingConvention.StdCall, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -1164,7 +1164,7 @@ internal partial class Module1
 	/// offset 4 and the release length at offset 8. Flag bit 1 stores -1 as the release length; bit
 	/// 2 takes the buffer through akp instead of the in-place path.
 	/// </summary>
-	internal unsafe static ATL.cw* CStrBufConstruct(ATL.cw* c, ATL.cv* str, int nMinLength, uint dwFlags)
+	internal unsafe static ATL.CStrBufT* CStrBufConstruct(ATL.CStrBufT* c, ATL.CSimpleStringT* str, int nMinLength, uint dwFlags)
 	{
 		*(int*)c = (int)str;
 		*(int*)((nint)c + 4) = 0;
@@ -1204,19 +1204,19 @@ internal partial class Module1
 		return c;
 	}
 
-	internal unsafe static void CStrBufDestruct(ATL.cw* c)
+	internal unsafe static void CStrBufDestruct(ATL.CStrBufT* c)
 	{
 		// Passes the string and the stored release length back to akq. The -1 set by flag bit 1
 		// travels through here unchanged.
 		akq(*(int*)c, *(int*)((nint)c + 8));
 	}
 
-	internal unsafe static sbyte* CStrBufGetBuffer(ATL.cw* c)
+	internal unsafe static sbyte* CStrBufGetBuffer(ATL.CStrBufT* c)
 	{
 		return (sbyte*)(*(int*)((nint)c + 4));
 	}
 
-	internal unsafe static sbyte* GetBuffer(ATL.cv* c, int nMinBufferLength)
+	internal unsafe static sbyte* GetBuffer(ATL.CSimpleStringT* c, int nMinBufferLength)
 	{
 		if (nMinBufferLength < 0)
 		{
@@ -1241,12 +1241,12 @@ internal partial class Module1
 		return (int)strnlen(psz, sizeInXChar);
 	}
 
-	internal unsafe static ATL.CStringData* GetStringData(ATL.cv* c)
+	internal unsafe static ATL.CStringData* GetStringData(ATL.CSimpleStringT* c)
 	{
 		return (ATL.CStringData*)((nint)(*(int*)c) - 16);
 	}
 
-	internal unsafe static sbyte* PrepareWrite(ATL.cv* c, int nLength)
+	internal unsafe static sbyte* PrepareWrite(ATL.CSimpleStringT* c, int nLength)
 	{
 		if (nLength < 0)
 		{
@@ -1262,7 +1262,7 @@ internal partial class Module1
 		return (sbyte*)(*(int*)c);
 	}
 
-	internal unsafe static void PrepareWrite2(ATL.cv* c, int nLength)
+	internal unsafe static void PrepareWrite2(ATL.CSimpleStringT* c, int nLength)
 	{
 		ATL.CStringData* data = (ATL.CStringData*)((nint)(*(int*)c) - 16);
 		// The requested length never drops below the current length, so reallocation cannot
@@ -1313,12 +1313,12 @@ internal partial class Module1
 		ThrowHResult(-2147024882);
 	}
 
-	internal unsafe static void Attach(ATL.cv* c, ATL.CStringData* pData)
+	internal unsafe static void Attach(ATL.CSimpleStringT* c, ATL.CStringData* pData)
 	{
 		*(int*)c = (int)((nint)pData + 16);
 	}
 
-	internal unsafe static void Tidy(std.cy* c)
+	internal unsafe static void Tidy(std.basic_string* c)
 	{
 		// A capacity of 16 or more means the text lives on the heap. Below that, it is stored
 		// inline in the first 16 bytes.
@@ -1332,27 +1332,27 @@ internal partial class Module1
 	}
 
 	[SpecialName]
-	internal unsafe static std.cz* StdCopyConstruct(std.cz* c, std.cz* h)
+	internal unsafe static std.allocator* StdCopyConstruct(std.allocator* c, std.allocator* h)
 	{
 		return c;
 	}
 
-	internal unsafe static std.db* StringValConstruct(std.db* c, std.cz* _Al)
+	internal unsafe static std._String_val* StringValConstruct(std._String_val* c, std.allocator* _Al)
 	{
 		return c;
 	}
 
-	internal unsafe static std.cz* AllocatorConstruct(std.cz* c)
+	internal unsafe static std.allocator* AllocatorConstruct(std.allocator* c)
 	{
 		return c;
 	}
 
-	internal unsafe static void StringValDestruct(std.db* c)
+	internal unsafe static void StringValDestruct(std._String_val* c)
 	{
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool Inside(std.cy* c, sbyte* _Ptr)
+	internal unsafe static bool Inside(std.basic_string* c, sbyte* _Ptr)
 	{
 		if (_Ptr != null)
 		{
@@ -1381,7 +1381,7 @@ internal partial class Module1
 		return false;
 	}
 
-	internal unsafe static uint Size(std.cy* c)
+	internal unsafe static uint Size(std.basic_string* c)
 	{
 		return (uint)(*(int*)((nint)c + 16));
 	}
@@ -1391,17 +1391,17 @@ internal partial class Module1
 		return (sbyte*)memmove((void*)_First1, (void*)_First2, _Count);
 	}
 
-	internal unsafe static uint MaxAllocatorSize(std.cz* c)
+	internal unsafe static uint MaxAllocatorSize(std.allocator* c)
 	{
 		return uint.MaxValue;
 	}
 
-	internal unsafe static uint MaxSize(std.cy* c)
+	internal unsafe static uint MaxSize(std.basic_string* c)
 	{
 		return 4294967294u;
 	}
 
-	internal unsafe static void Deallocate(std.cz* c, sbyte* _Ptr, uint __unnamed001)
+	internal unsafe static void Deallocate(std.allocator* c, sbyte* _Ptr, uint __unnamed001)
 	{
 		delete(_Ptr);
 	}
@@ -1425,7 +1425,7 @@ internal partial class Module1
 		return (uint)((int)end - (int)_First);
 	}
 
-	internal unsafe static std.cy* Assign(std.cy* c, sbyte* _Ptr)
+	internal unsafe static std.basic_string* Assign(std.basic_string* c, sbyte* _Ptr)
 	{
 		sbyte* end = _Ptr;
 		if (*_Ptr != 0)
@@ -1444,7 +1444,7 @@ internal partial class Module1
 	/// Sets the object to an empty inline string before the assign, so that all starts from a valid
 	/// state.
 	/// </summary>
-	internal unsafe static std.cy* StdStringConstruct(std.cy* c, sbyte* _Ptr)
+	internal unsafe static std.basic_string* StdStringConstruct(std.basic_string* c, sbyte* _Ptr)
 	{
 		*(int*)((nint)c + 20) = 15;
 		*(int*)((nint)c + 16) = 0;
@@ -1600,7 +1600,7 @@ internal partial class Module1
 	[SpecialName]
 	internal unsafe static CArchive* ArchiveCopyConstruct(CArchive* c, CArchive* arSrc)
 	{
-		StringConstruct((ATL.cl*)((nint)c + 20));
+		StringConstruct((ATL.CStringT*)((nint)c + 20));
 		return c;
 	}
 
@@ -1855,7 +1855,7 @@ internal partial class Module1
 	[SecurityCritical]
 	internal unsafe static void InitializeDefaultAppDomain(LanguageSupport* c)
 	{
-		GcRootAssign((rg*)c, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
+		GcRootAssign((gcroot*)c, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
 		aqg();
 	}
 
@@ -1863,7 +1863,7 @@ internal partial class Module1
 	[SecurityCritical]
 	internal unsafe static void InitializeUninitializer(LanguageSupport* c)
 	{
-		GcRootAssign((rg*)c, "The C++ module failed to load during registration for the unload events.\n");
+		GcRootAssign((gcroot*)c, "The C++ module failed to load during registration for the unload events.\n");
 		RegisterModuleUninitializer(DomainUnload);
 	}
 
@@ -1939,14 +1939,14 @@ internal partial class Module1
 	[SecurityCritical]
 	internal unsafe static LanguageSupport* LanguageSupportConstruct(LanguageSupport* c)
 	{
-		GcRootConstruct((rg*)c);
+		GcRootConstruct((gcroot*)c);
 		return c;
 	}
 
 	[SecurityCritical]
 	internal unsafe static void LanguageSupportDestruct(LanguageSupport* c)
 	{
-		GcRootDestruct((rg*)c);
+		GcRootDestruct((gcroot*)c);
 	}
 
 	[SecurityCritical]
@@ -1958,7 +1958,7 @@ internal partial class Module1
 		RuntimeHelpers.PrepareConstrainedRegions();
 		try
 		{
-			GcRootAssign((rg*)c, "The C++ module failed to load.\n");
+			GcRootAssign((gcroot*)c, "The C++ module failed to load.\n");
 			RuntimeHelpers.PrepareConstrainedRegions();
 			try
 			{
@@ -1980,7 +1980,7 @@ internal partial class Module1
 			}
 			// The GC root message is the last one assigned before the failure, so the exception
 			// names the step that failed.
-			ThrowModuleLoadException(GcRootGet((rg*)c), ex);
+			ThrowModuleLoadException(GcRootGet((gcroot*)c), ex);
 		}
 		catch
 		{
@@ -1988,13 +1988,13 @@ internal partial class Module1
 			{
 				Cleanup(c, null);
 			}
-			ThrowModuleLoadException(GcRootGet((rg*)c), null);
+			ThrowModuleLoadException(GcRootGet((gcroot*)c), null);
 		}
 	}
 
 	[DebuggerStepThrough]
 	[SecuritySafeCritical]
-	internal unsafe static rg* GcRootConstruct(rg* c)
+	internal unsafe static gcroot* GcRootConstruct(gcroot* c)
 	{
 		// Allocates an empty handle now; GcRootAssign fills in its target later. GcRootDestruct
 		// must free it exactly once.
@@ -2005,7 +2005,7 @@ internal partial class Module1
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal unsafe static void GcRootDestruct(rg* c)
+	internal unsafe static void GcRootDestruct(gcroot* c)
 	{
 		GCHandle gCHandle = (GCHandle)new IntPtr(*(int*)c);
 		gCHandle.Free();
@@ -2014,7 +2014,7 @@ internal partial class Module1
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal unsafe static rg* GcRootAssign(rg* c, string t)
+	internal unsafe static gcroot* GcRootAssign(gcroot* c, string t)
 	{
 		GCHandle gCHandle = (GCHandle)new IntPtr(*(int*)c);
 		gCHandle.Target = t;
@@ -2022,7 +2022,7 @@ internal partial class Module1
 	}
 
 	[SecuritySafeCritical]
-	internal unsafe static string GcRootGet(rg* c)
+	internal unsafe static string GcRootGet(gcroot* c)
 	{
 		GCHandle gCHandle = (GCHandle)new IntPtr(*(int*)c);
 		return (string)gCHandle.Target;

@@ -168,25 +168,25 @@ namespace ATL
 {
 	[StructLayout(LayoutKind.Sequential, Size = 4)]
 	[NativeCppClass]
-	internal struct cu
+	internal struct CString
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 4)]
 	[NativeCppClass]
-	internal struct cv
+	internal struct CSimpleStringT
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 4)]
 	[NativeCppClass]
-	internal struct cl
+	internal struct CStringT
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 16)]
 	[NativeCppClass]
-	internal struct cw
+	internal struct CStrBufT
 	{
 	}
 
@@ -278,13 +278,13 @@ namespace std
 
 	[StructLayout(LayoutKind.Sequential, Size = 24)]
 	[NativeCppClass]
-	internal struct cy
+	internal struct basic_string
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 1)]
 	[NativeCppClass]
-	internal struct cz
+	internal struct allocator
 	{
 	}
 
@@ -302,7 +302,7 @@ namespace std
 
 	[StructLayout(LayoutKind.Sequential, Size = 24)]
 	[NativeCppClass]
-	internal struct db
+	internal struct _String_val
 	{
 	}
 
