@@ -19,24 +19,23 @@ internal partial class Module1
 
 	internal static int __globallocalestatus = -1;
 
-	// Per-process done, native done, native done by this module, default domain entered.
-	internal static bool ajh;
+	internal static bool isPerProcessInitialized;
 
-	internal static bool ajj;
+	internal static bool isNativeInitialized;
 
-	internal static bool ajs;
+	internal static bool isNativeInitializedByModule;
 
-	internal static bool aji;
+	internal static bool isDefaultDomainEntered;
 
 	// The number of domains that loaded the module.
-	internal static int ajk;
+	internal static int appDomainCount;
 
 	// The process exit list: its size in slots, and its encoded begin and end.
-	internal static uint ajw;
+	internal static uint __exit_list_size;
 
-	internal unsafe static void** ajx;
+	internal unsafe static void** __onexitbegin_m;
 
-	internal unsafe static void** ajy;
+	internal unsafe static void** __onexitend_m;
 
 	// Loads the module as the C++/CLI loader does.
 	[SecuritySafeCritical]
@@ -90,7 +89,7 @@ internal partial class Module1
 	/// RegisterReleaseManagedClassFactories.
 	/// </summary>
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool aqc()
+	internal static bool HasPerProcess()
 	{
 		return true;
 	}
@@ -100,7 +99,7 @@ internal partial class Module1
 	/// runtime.
 	/// </summary>
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool aqd()
+	internal static bool HasNative()
 	{
 		return true;
 	}
@@ -109,16 +108,16 @@ internal partial class Module1
 	/// Enters the default domain. This process has no other, so the call made there runs here.
 	/// </summary>
 	[SecurityCritical]
-	internal unsafe static void aqg()
+	internal unsafe static void EnterDefaultDomain()
 	{
 		DefaultDomainNoop(null);
-		aji = true;
+		isDefaultDomainEntered = true;
 	}
 
 	[SecurityCritical]
-	internal unsafe static void aqx()
+	internal unsafe static void LeaveDefaultDomain()
 	{
-		if (aji)
+		if (isDefaultDomainEntered)
 		{
 			DefaultDomainExitCallback(null);
 		}
@@ -129,29 +128,29 @@ internal partial class Module1
 	/// running, and moves its state from Started to Completed.
 	/// </summary>
 	[SecurityCritical]
-	internal unsafe static void aqu(LanguageSupport* c)
+	internal unsafe static void RunLoadSteps(LanguageSupport* c)
 	{
 		if (NeedsNativeInitialization())
 		{
 			InitializeDefaultAppDomain(c);
 		}
-		if (aqd() && !ajj && __native_startup_state == __enative_startup_state.__uninitialized)
+		if (HasNative() && !isNativeInitialized && __native_startup_state == __enative_startup_state.__uninitialized)
 		{
 			GcRootAssign((gcroot*)c, "The C++ module failed to load during native initialization.\n");
 			nativeState = Progress.State.Started;
 			__native_startup_state = __enative_startup_state.__initializing;
 			__native_startup_state = __enative_startup_state.__initialized;
-			ajs = true;
-			ajj = true;
+			isNativeInitializedByModule = true;
+			isNativeInitialized = true;
 			nativeState = Progress.State.Completed;
 		}
-		if (aqc() && !ajh)
+		if (HasPerProcess() && !isPerProcessInitialized)
 		{
 			GcRootAssign((gcroot*)c, "The C++ module failed to load during process initialization.\n");
 			perProcessState = Progress.State.Started;
 			_initatexit_m();
 			RegisterReleaseManagedClassFactories();
-			ajh = true;
+			isPerProcessInitialized = true;
 			perProcessState = Progress.State.Completed;
 		}
 		GcRootAssign((gcroot*)c, "The C++ module failed to load during appdomain initialization.\n");
@@ -163,20 +162,20 @@ internal partial class Module1
 	}
 
 	[SecurityCritical]
-	internal unsafe static void ark(object value)
+	internal unsafe static void AllocLockHandle(object value)
 	{
 		lockHandle = GCHandle.ToIntPtr(GCHandle.Alloc(value)).ToPointer();
 	}
 
 	[SecuritySafeCritical]
-	internal static object arl()
+	internal static object GetLockObject()
 	{
 		ValueType handle = GetLockHandle();
 		return (handle != null) ? ((GCHandle)handle).Target : null;
 	}
 
 	[SecurityCritical]
-	internal unsafe static void arm()
+	internal unsafe static void FreeLockHandle()
 	{
 		((GCHandle)GetLockHandle()).Free();
 		lockHandle = null;
@@ -185,9 +184,9 @@ internal partial class Module1
 	[SecurityCritical]
 	internal unsafe static int _atexit_m(delegate*<void> func)
 	{
-		fixed (uint* size = &ajw)
-		fixed (void*** end = &ajy)
-		fixed (void*** begin = &ajx)
+		fixed (uint* size = &__exit_list_size)
+		fixed (void*** end = &__onexitend_m)
+		fixed (void*** begin = &__onexitbegin_m)
 		{
 			return _atexit_helper(func, size, end, begin);
 		}
@@ -196,8 +195,8 @@ internal partial class Module1
 	[SecurityCritical]
 	internal unsafe static void _exit_callback()
 	{
-		fixed (void*** end = &ajy)
-		fixed (void*** begin = &ajx)
+		fixed (void*** end = &__onexitend_m)
+		fixed (void*** begin = &__onexitbegin_m)
 		{
 			_exit_list_run(end, begin);
 		}
@@ -246,17 +245,17 @@ internal partial class Module1
 	/// Destroys the module's CAtlReleaseManagedClassFactories object at process exit. The module
 	/// registers no COM class factory, so there is none for it to release.
 	/// </summary>
-	internal static void aok()
+	internal static void ReleaseManagedClassFactoriesDestruct()
 	{
 	}
 
 	/// <summary>
 	/// Gets a buffer of at least nLength characters and sets the string's length to nLength.
 	/// </summary>
-	internal unsafe static sbyte* akp(ATL.CSimpleStringT* c, int nLength)
+	internal unsafe static sbyte* GetBufferSetLength(ATL.CSimpleStringT* c, int nLength)
 	{
 		sbyte* buffer = GetBuffer(c, nLength);
-		akq((int)c, nLength);
+		ReleaseBuffer((int)c, nLength);
 		return buffer;
 	}
 
@@ -264,7 +263,7 @@ internal partial class Module1
 	/// Releases the buffer of the string at address str: sets its length and writes the
 	/// terminator. A length of -1 counts up to the terminator, within the allocation.
 	/// </summary>
-	internal unsafe static void akq(int str, int nNewLength)
+	internal unsafe static void ReleaseBuffer(int str, int nNewLength)
 	{
 		ATL.CSimpleStringT* c = (ATL.CSimpleStringT*)str;
 		ATL.CStringData* data = GetStringData(c);
@@ -280,7 +279,7 @@ internal partial class Module1
 	/// Forks the string: gives it its own data of nLength characters with the old text, and drops
 	/// one reference on the old data, which is freed with the last.
 	/// </summary>
-	internal unsafe static void akw(ATL.CSimpleStringT* c, int nLength)
+	internal unsafe static void Fork(ATL.CSimpleStringT* c, int nLength)
 	{
 		ATL.CStringData* oldData = GetStringData(c);
 		int oldLength = *(int*)((nint)oldData + 4);
@@ -306,16 +305,16 @@ internal partial class Module1
 	/// Reallocates an unshared string to nLength characters. Its data has one reference, so the
 	/// fork copies the text and frees the old data.
 	/// </summary>
-	internal unsafe static void akx(ATL.CSimpleStringT* c, int nLength)
+	internal unsafe static void Reallocate(ATL.CSimpleStringT* c, int nLength)
 	{
-		akw(c, nLength);
+		Fork(c, nLength);
 	}
 
 	/// <summary>
 	/// Assigns _Count characters. A pointer inside the string itself is moved to the front in
 	/// place; otherwise the text goes to the heap when it does not fit the capacity.
 	/// </summary>
-	internal unsafe static std.basic_string* all(std.basic_string* c, sbyte* _Ptr, uint _Count)
+	internal unsafe static std.basic_string* Assign(std.basic_string* c, sbyte* _Ptr, uint _Count)
 	{
 		uint capacity = (uint)(*(int*)((nint)c + 20));
 		sbyte* text = (16 <= capacity) ? ((sbyte*)(*(int*)c)) : ((sbyte*)c);
@@ -349,7 +348,7 @@ internal partial class Module1
 	/// <summary>
 	/// Takes over the other iterator's container link, the proxy at offset 0.
 	/// </summary>
-	internal unsafe static void aos(std._Iterator_base12* c, std._Iterator_base12* _Right)
+	internal unsafe static void IteratorBaseAssign(std._Iterator_base12* c, std._Iterator_base12* _Right)
 	{
 		*(int*)c = *(int*)_Right;
 	}

@@ -1162,7 +1162,7 @@ internal partial class Module1
 	/// <summary>
 	/// Lays out the buffer helper as three ints: the string at offset 0, the character pointer at
 	/// offset 4 and the release length at offset 8. Flag bit 1 stores -1 as the release length; bit
-	/// 2 takes the buffer through akp instead of the in-place path.
+	/// 2 takes the buffer through GetBufferSetLength instead of the in-place path.
 	/// </summary>
 	internal unsafe static ATL.CStrBufT* CStrBufConstruct(ATL.CStrBufT* c, ATL.CSimpleStringT* str, int nMinLength, uint dwFlags)
 	{
@@ -1180,7 +1180,7 @@ internal partial class Module1
 		*(int*)((nint)c + 8) = length;
 		if ((dwFlags & 2) != 0)
 		{
-			*(int*)((nint)c + 4) = (int)akp(str, nMinLength);
+			*(int*)((nint)c + 4) = (int)GetBufferSetLength(str, nMinLength);
 		}
 		else
 		{
@@ -1206,9 +1206,9 @@ internal partial class Module1
 
 	internal unsafe static void CStrBufDestruct(ATL.CStrBufT* c)
 	{
-		// Passes the string and the stored release length back to akq. The -1 set by flag bit 1
-		// travels through here unchanged.
-		akq(*(int*)c, *(int*)((nint)c + 8));
+		// Passes the string and the stored release length back to ReleaseBuffer. The -1 set by flag
+		// bit 1 travels through here unchanged.
+		ReleaseBuffer(*(int*)c, *(int*)((nint)c + 8));
 	}
 
 	internal unsafe static sbyte* CStrBufGetBuffer(ATL.CStrBufT* c)
@@ -1272,11 +1272,11 @@ internal partial class Module1
 		{
 			nLength = dataLength;
 		}
-		// A shared buffer is never grown in place; it goes through akw instead, so other owners
+		// A shared buffer is never grown in place; it goes through Fork instead, so other owners
 		// keep their data.
 		if (*(int*)((nint)data + 12) > 1)
 		{
-			akw(c, nLength);
+			Fork(c, nLength);
 			return;
 		}
 		int allocLength = *(int*)((nint)data + 8);
@@ -1299,7 +1299,7 @@ internal partial class Module1
 			{
 				newLength = nLength;
 			}
-			akx(c, newLength);
+			Reallocate(c, newLength);
 		}
 	}
 
@@ -1437,12 +1437,12 @@ internal partial class Module1
 			while (*end != 0);
 		}
 		int length = (int)end - (int)_Ptr;
-		return all(c, _Ptr, (uint)length);
+		return Assign(c, _Ptr, (uint)length);
 	}
 
 	/// <summary>
-	/// Sets the object to an empty inline string before the assign, so that all starts from a valid
-	/// state.
+	/// Sets the object to an empty inline string before the assign, so that Assign starts from a
+	/// valid state.
 	/// </summary>
 	internal unsafe static std.basic_string* StdStringConstruct(std.basic_string* c, sbyte* _Ptr)
 	{
@@ -1459,7 +1459,7 @@ internal partial class Module1
 			while (*end != 0);
 		}
 		int length = (int)end - (int)_Ptr;
-		all(c, _Ptr, (uint)length);
+		Assign(c, _Ptr, (uint)length);
 		return c;
 	}
 
@@ -1639,7 +1639,7 @@ internal partial class Module1
 
 	internal unsafe static void RegisterReleaseManagedClassFactories()
 	{
-		_atexit_m((delegate*<void>)(&aok));
+		_atexit_m((delegate*<void>)(&ReleaseManagedClassFactoriesDestruct));
 	}
 
 	[SpecialName]
@@ -1685,7 +1685,7 @@ internal partial class Module1
 	{
 		*(int*)c = 0;
 		*(int*)((nint)c + 4) = 0;
-		aos(c, _Right);
+		IteratorBaseAssign(c, _Right);
 		return c;
 	}
 
@@ -1808,13 +1808,13 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool NeedsNativeInitialization()
 	{
-		return ((aqc() && !ajh) || (aqd() && !ajj && __native_startup_state == __enative_startup_state.__uninitialized)) ? true : false;
+		return ((HasPerProcess() && !isPerProcessInitialized) || (HasNative() && !isNativeInitialized && __native_startup_state == __enative_startup_state.__uninitialized)) ? true : false;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool IsNativeInitializationDone()
 	{
-		return aji;
+		return isDefaultDomainEntered;
 	}
 
 	internal static void ResetInitialized()
@@ -1856,7 +1856,7 @@ internal partial class Module1
 	internal unsafe static void InitializeDefaultAppDomain(LanguageSupport* c)
 	{
 		GcRootAssign((gcroot*)c, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
-		aqg();
+		EnterDefaultDomain();
 	}
 
 	[DebuggerStepThrough]
@@ -1877,16 +1877,16 @@ internal partial class Module1
 	internal unsafe static int DefaultDomainExitCallback(void* cookie)
 	{
 		_exit_callback();
-		ajh = false;
-		// The C runtime exit and the state reset run only when ajs is set, and ajs is cleared so
-		// they cannot run twice.
-		if (ajs)
+		isPerProcessInitialized = false;
+		// The C runtime exit and the state reset run only when isNativeInitializedByModule is set,
+		// and it is cleared so they cannot run twice.
+		if (isNativeInitializedByModule)
 		{
 			_cexit();
 			__native_startup_state = __enative_startup_state.__uninitialized;
-			ajs = false;
+			isNativeInitializedByModule = false;
 		}
-		ajj = false;
+		isNativeInitialized = false;
 		return 0;
 	}
 
@@ -1900,12 +1900,12 @@ internal partial class Module1
 		if (isInitialized != 0 && Interlocked.Exchange(ref isUninitialized, 1) == 0)
 		{
 			// The counter is decremented before the callbacks run. Only the call that brings it to
-			// zero runs aqx.
-			bool lastUnload = Interlocked.Decrement(ref ajk) == 0;
+			// zero runs LeaveDefaultDomain.
+			bool lastUnload = Interlocked.Decrement(ref appDomainCount) == 0;
 			RunExitCallbacks();
 			if (lastUnload)
 			{
-				aqx();
+				LeaveDefaultDomain();
 			}
 		}
 	}
@@ -1917,11 +1917,11 @@ internal partial class Module1
 	{
 		try
 		{
-			bool lastUnload = Interlocked.Decrement(ref ajk) == 0;
+			bool lastUnload = Interlocked.Decrement(ref appDomainCount) == 0;
 			RunExitCallbacks();
 			if (lastUnload)
 			{
-				aqx();
+				LeaveDefaultDomain();
 			}
 		}
 		catch (Exception nestedException)
@@ -1967,10 +1967,10 @@ internal partial class Module1
 			{
 				// The increment sits in a finally block so it cannot be interrupted once started.
 				// The flag then tells the catch handlers whether Cleanup must undo it.
-				Interlocked.Increment(ref ajk);
+				Interlocked.Increment(ref appDomainCount);
 				pinnedLanguageSupport = true;
 			}
-			aqu(c);
+			RunLoadSteps(c);
 		}
 		catch (Exception ex)
 		{
@@ -2040,7 +2040,7 @@ internal partial class Module1
 	internal unsafe static void SetLockObject(object value)
 	{
 		lockHandle = null;
-		ark(value);
+		AllocLockHandle(value);
 	}
 
 	[DebuggerStepThrough]
@@ -2048,7 +2048,7 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool IsLockValid()
 	{
-		return arl() != null;
+		return GetLockObject() != null;
 	}
 
 	[DebuggerStepThrough]
@@ -2070,11 +2070,11 @@ internal partial class Module1
 	internal static void RemoveLockRef()
 	{
 		lockRefCount--;
-		// Dropping the last reference calls arm. EnterLock and ExitLock must be balanced around
-		// these calls.
+		// Dropping the last reference calls FreeLockHandle. EnterLock and ExitLock must be balanced
+		// around these calls.
 		if (lockRefCount == 0)
 		{
-			arm();
+			FreeLockHandle();
 		}
 	}
 
@@ -2082,14 +2082,14 @@ internal partial class Module1
 	[SecurityCritical]
 	internal static void EnterLock()
 	{
-		Monitor.Enter(arl());
+		Monitor.Enter(GetLockObject());
 	}
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
 	internal static void ExitLock()
 	{
-		Monitor.Exit(arl());
+		Monitor.Exit(GetLockObject());
 	}
 
 	[DebuggerStepThrough]
@@ -2223,9 +2223,9 @@ internal partial class Module1
 			// Starts with 128 bytes, which is 32 slots of 4 bytes each, and both begin and end
 			// point at the same empty block.
 			IntPtr intPtr = Marshal.AllocHGlobal(128);
-			ajx = (void**)EncodePointer(intPtr.ToPointer());
-			ajy = ajx;
-			ajw = 32u;
+			__onexitbegin_m = (void**)EncodePointer(intPtr.ToPointer());
+			__onexitend_m = __onexitbegin_m;
+			__exit_list_size = 32u;
 			result = 1;
 		}
 		return result;

@@ -38,12 +38,12 @@ public unsafe class ModuleTests
 		Assert.False(Module1.NeedsNativeInitialization());
 		Assert.True(Module1.IsLockValid());
 		Module1.DomainUnload(null, EventArgs.Empty);
-		Assert.Equal(0, Module1.ajk);
+		Assert.Equal(0, Module1.appDomainCount);
 		Assert.Equal(__enative_startup_state.__uninitialized, Module1.__native_startup_state);
 		Assert.True(Module1.NeedsNativeInitialization());
 		Assert.False(Module1.IsLockValid());
 		Native.Load();
-		Assert.Equal(1, Module1.ajk);
+		Assert.Equal(1, Module1.appDomainCount);
 		Assert.Equal(Progress.State.Completed, Module1.nativeState);
 		Assert.True(Module1.IsLockValid());
 	}

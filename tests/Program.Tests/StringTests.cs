@@ -90,7 +90,7 @@ public unsafe class StringTests
 			Assert.Equal(5u, Module1.Size((std.basic_string*)c));
 			Module1.Assign((std.basic_string*)c, (sbyte*)longText);
 			sbyte* heap = (sbyte*)*(int*)c;
-			Module1.all((std.basic_string*)c, heap + 10, 100);
+			Module1.Assign((std.basic_string*)c, heap + 10, 100);
 			Assert.Equal("klmnopqrst", Native.Text(heap));
 			Assert.Equal(10u, Module1.Size((std.basic_string*)c));
 		}
