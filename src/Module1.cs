@@ -1639,7 +1639,7 @@ internal partial class Module1
 
 	internal unsafe static void RegisterReleaseManagedClassFactories()
 	{
-		_atexit_m((delegate*<void>)(&ReleaseManagedClassFactoriesDestruct));
+		_atexit_m(&ReleaseManagedClassFactoriesDestruct);
 	}
 
 	[SpecialName]
@@ -1808,7 +1808,7 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool NeedsNativeInitialization()
 	{
-		return ((HasPerProcess() && !isPerProcessInitialized) || (HasNative() && !isNativeInitialized && __native_startup_state == __enative_startup_state.__uninitialized)) ? true : false;
+		return (HasPerProcess() && !isPerProcessInitialized) || (HasNative() && !isNativeInitialized && __native_startup_state == __enative_startup_state.__uninitialized);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]

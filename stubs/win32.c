@@ -1,6 +1,6 @@
 /*
  * A stand-in for Linux of the Windows DLLs that Program calls (KERNEL32, USER32, OLEAUT32, MSVCR100,
- * MSVCP100, mfc100): only the functions that its jobs call, built 32-bit as libwin32.so and found
+ * MSVCP100, mfc100): only the functions it calls, built 32-bit as libwin32.so and found
  * through the dll map of Program.exe.config. What libc does itself (strstr, strchr, strnlen,
  * memmove, malloc, free, fopen) is not written here: the map finds it in libc, which this library
  * links. MessageBoxA and DispatchMessageA stand in for a desktop that is not there.
